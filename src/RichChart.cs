@@ -115,6 +115,14 @@ namespace RichChart
         return (ok!=0);        
       }
     }    
+
+    private Int32 getVarInt(string name)
+    {
+      Int32 value;
+      if (Int32.TryParse(getVar(name), out value))
+        return value;
+      return 0;
+    }
     
     public void set_Var(string name, string  value)
     {
@@ -197,9 +205,46 @@ namespace RichChart
       set_Var(name,value);      
     }
       
+    public RichChart()
+    {
+      PreInit();
+      Init();
+    }
+
     protected void OnInit(EventArgs e)
     {
         Init();
+    }
+
+    protected void Init()
+    {
+      if (m_alreadyInitialized) return;
+
+      m_baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+
+      HttpContext context = HttpContext.Current;
+      if (context!=null && context.Request!=null)
+      {
+        m_isHTTP10 = (context.Request.ServerVariables["SERVER_PROTOCOL"] == "HTTP/1.0");
+        m_isIE = (context.Request.UserAgent!=null && context.Request.UserAgent.IndexOf("MSIE")>=0);
+      }
+
+      unsafe
+      {
+        IntPtr i_baseDirectory;
+        i_baseDirectory = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(m_baseDirectory);
+        m_turbine = Module.rc_turbine_new((ushort *) i_baseDirectory.ToPointer());
+        System.Runtime.InteropServices.Marshal.FreeHGlobal(i_baseDirectory);
+        m_chart = Module.rc_turbine_get_chart(m_turbine);
+      }
+
+      Compress = m_compress;
+      Protect = m_protect;
+      FlashVersion = m_flashVersion;
+      Log = m_log;
+      LogTo = m_logTo;
+
+      m_alreadyInitialized = true;
     }
     
     protected void PreInit()
@@ -253,10 +298,10 @@ namespace RichChart
       return GenerateToFile(filename, "");	  
     }
     
-    protected bool GenerateToFile(string filename, string mediaType)
+    // The licence flag, the subtype check and the media to edit, for every Generate method
+    private Int32 PrepareMedia(string mediaType)
     {
       Int32 i;
-      string message;
 
       IntPtr value_key = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(key);
       bool hasDevKey = (Module.rc_dk_key_available(m_turbine, (ushort *) value_key.ToPointer(), 18u) != 0);           
@@ -291,6 +336,17 @@ namespace RichChart
         IntPtr i_mediaType = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(mediaType);
         int mediaTypeInt = Module.rc_export_get_type(m_turbine, (ushort *) i_mediaType.ToPointer());
         System.Runtime.InteropServices.Marshal.FreeHGlobal(i_mediaType);
+        return mediaTypeInt;
+      }
+    }
+
+    protected bool GenerateToFile(string filename, string mediaType)
+    {
+      string message;
+      int mediaTypeInt = PrepareMedia(mediaType);
+
+      unsafe 
+      {        
         IntPtr filename2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(filename);
 
         if (Module.rc_turbine_save_media_to_file(m_turbine, (ushort *) filename2.ToPointer(), mediaTypeInt)== 0)
@@ -321,9 +377,45 @@ namespace RichChart
       return true;
     }
           
+    private void* GenerateMedia(string mediaType, Int32* familyType, uint* outSize)
+    {
+      void* pMemory;
+      *familyType = PrepareMedia(mediaType);
+
+      if (Module.rc_turbine_save_media_to_memory(m_turbine, familyType, &pMemory, outSize) == 0)
+      {
+        string message;
+
+        switch(m_turbine->lasterror)
+        {
+          case 0x14:
+            message = "Out of memory generating chart";
+            break;
+          default:
+            message = "Error generating chart";
+            break;
+        }
+        throw new System.Exception(message);
+      }
+      return pMemory;
+    }
+
     public bool Generate()
     {
       return Generate("");
+    }
+
+    protected bool Generate(string mediaType)
+    {
+      if (HttpContext.Current==null) return false;
+
+      unsafe
+      {
+        Int32 familyType;
+        uint outSize;
+        void* pMemory = GenerateMedia(mediaType, &familyType, &outSize);
+        return FlushMovie(familyType, pMemory, (Int32) outSize, null);
+      }
     }
 
     protected bool GenerateFlash()
@@ -340,15 +432,70 @@ namespace RichChart
     {
       return GenerateToMemory("flash");
     }
+
+    protected Array GenerateToMemory(string mediaType)
+    {
+      unsafe
+      {
+        Int32 familyType;
+        uint outSize;
+        void* pMemory = GenerateMedia(mediaType, &familyType, &outSize);
+        Byte[] buffer = new Byte[outSize];
+        System.Runtime.InteropServices.Marshal.Copy((IntPtr) pMemory, buffer, 0, (Int32) outSize);
+        return buffer;
+      }
+    }
     
     public bool Cache(string expires)
     {
       return Cache(expires,"");
     }
+
+    protected bool Cache(string expires, string mediaType)
+    {
+      HttpContext context = HttpContext.Current;
+      if (context==null || context.Request==null) return false;
+
+      string reference = context.Request.RawUrl;
+      if (ServeCached(reference, mediaType))
+        return true;
+
+      CacheMedia(reference, expires, mediaType);
+      return false;
+    }
     
     public bool ServeCached(string reference)
     {
       return ServeCached(reference,"");      
+    }
+
+    protected bool ServeCached(string reference, string mediaType)
+    {
+      if (m_turbine==null) return false;
+
+      unsafe
+      {
+        IntPtr i_reference;
+        IntPtr i_mediaType;
+        int mediaTypeInt;
+        void* pMemory;
+        uint outSize;
+        ushort* expires;
+        int ok;
+
+        i_mediaType = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(mediaType);
+        mediaTypeInt = Module.rc_export_get_type(m_turbine, (ushort *) i_mediaType.ToPointer());
+        System.Runtime.InteropServices.Marshal.FreeHGlobal(i_mediaType);
+
+        i_reference = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(reference);
+        ok = Module.rc_cache_get(m_turbine, (ushort *) i_reference.ToPointer(), &mediaTypeInt, &pMemory, &outSize, &expires);
+        System.Runtime.InteropServices.Marshal.FreeHGlobal(i_reference);
+
+        if (ok==0)
+          return false;
+
+        return FlushMovie(mediaTypeInt, pMemory, (Int32) outSize, new string((char*) expires));
+      }
     }
     
     public bool CacheMedia(string reference, string expires)
@@ -404,6 +551,13 @@ namespace RichChart
     {
       return IEOptimize("");      
     } 
+
+    protected bool IEOptimize(string mediaType)
+    {
+      if (m_isIE)
+        return GenerateHTMLFirst(mediaType);
+      return Generate(mediaType);
+    }
     
     public bool LoadProject(string location)
     {
@@ -495,6 +649,16 @@ namespace RichChart
       return Color.FromArgb(rval,gval,bval);
     }
     
+    public void set_SeriesColor(Int32 seriesIndex, Color value)
+    {
+      if (m_turbine==null) return;
+
+      unsafe
+      {
+        if (Module.rc_chart_set_color(m_chart, (ushort) seriesIndex, value.R, value.G, value.B)==0)
+          throw new System.Exception("Series does not exist");
+      }
+    }
     
     public Color get_RowColor(Int32 rowIndex)
     {
@@ -1315,6 +1479,18 @@ namespace RichChart
 
     public int AxesMin
     {
+        get
+        {
+          if (m_turbine==null) return 0;
+
+          Int32 value;
+          unsafe 
+          {
+            if (Module.rc_chart_get_axes_min(m_chart, &value)==0)
+              return 0;
+          }
+          return value;
+        }
         set
         {
           if (m_turbine==null) return;
@@ -1328,6 +1504,18 @@ namespace RichChart
     
     public int AxesMax
     {
+        get
+        {
+          if (m_turbine==null) return 0;
+
+          Int32 value;
+          unsafe 
+          {
+            if (Module.rc_chart_get_axes_max(m_chart, &value)==0)
+              return 0;
+          }
+          return value;
+        }
         set
         {
           if (m_turbine==null) return;
@@ -2177,6 +2365,19 @@ namespace RichChart
     public bool GenerateHTMLFirst()
     {
       return GenerateHTMLFirst("");
+    }
+
+    protected bool GenerateHTMLFirst(string mediaType)
+    {
+      HttpContext context = HttpContext.Current;
+      if (context==null || context.Request==null) return false;
+
+      if (context.Request.QueryString["rcmedia"]!=null)
+        return Generate(mediaType);
+
+      string url = context.Request.RawUrl;
+      set_Var("media.url", url + (url.IndexOf('?')>=0 ? "&" : "?") + "rcmedia=1");
+      return Generate("html");
     }
     
     [System.ComponentModel.Browsable(false),System.ComponentModel.Description("Get Configuration Information")]

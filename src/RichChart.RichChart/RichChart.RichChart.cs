@@ -32,9 +32,19 @@ internal unsafe partial class Module
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void vk([In] MFileClass* p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern void llStrCopyMaxW([In] ushort* p0, [In] ushort* p1, [In] uint p2);
+	public static void llStrCopyMaxW([In] ushort* p0, [In] ushort* p1, [In] uint p2)
+	{
+		uint i = 0U;
+		if (p1 != null)
+		{
+			for (; i + 1U < p2 && p1[i] != 0; i++)
+			{
+				p0[i] = p1[i];
+			}
+		}
+		p0[i] = 0;
+	}
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
@@ -655,7 +665,7 @@ internal unsafe partial class Module
 		return (sbyte)vp((DataStoreClass*)((byte*)*(TurbineClass**)((byte*)e + 4900) + 4616 + 4204), (ushort*)((byte*)e + 4724), (ushort*)((byte*)e + 4620), (uint)rowIndex, label);
 	}
 
-	public static unsafe sbyte qx(ChartClass* e, ushort* color)
+	public static unsafe sbyte rc_chart_set_frame_color(ChartClass* e, ushort* color)
 	{
 		llStrCopyMaxW((ushort*)((byte*)e + 4908), color, 20U);
 		return 1;
@@ -666,18 +676,18 @@ internal unsafe partial class Module
 		return qa(e);
 	}
 
-	public static unsafe ushort rj(ChartClass* e)
+	public static unsafe ushort rc_chart_get_flow(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 4928);
 	}
 
-	public static unsafe sbyte rk(ChartClass* e)
+	public static unsafe sbyte rc_chart_set_vertical(ChartClass* e)
 	{
 		*(ushort*)((byte*)e + 4928) = 118;
 		return 1;
 	}
 
-	public static unsafe sbyte rl(ChartClass* e)
+	public static unsafe sbyte rc_chart_set_horizontal(ChartClass* e)
 	{
 		*(ushort*)((byte*)e + 4928) = 104;
 		return 1;
@@ -703,7 +713,7 @@ internal unsafe partial class Module
 		return (ushort)num;
 	}
 
-	public static unsafe sbyte ru(ChartClass* e, byte value)
+	public static unsafe sbyte rc_chart_set_display(ChartClass* e, byte value)
 	{
 		*((byte*)e + 3212) = value;
 		return 1;
@@ -720,35 +730,35 @@ internal unsafe partial class Module
 		return 1;
 	}
 
-	public static unsafe sbyte ry(ChartClass* e, ushort* value)
+	public static unsafe sbyte rc_chart_set_text_font(ChartClass* e, ushort* value)
 	{
 		llStrCopyMaxW((ushort*)((byte*)e + 4358), value, 128U);
 		return 1;
 	}
 
-	public static unsafe int sa(ChartClass* e)
+	public static unsafe int rc_chart_get_text_style(ChartClass* e)
 	{
 		return *(int*)((byte*)e + 4616);
 	}
 
-	public static unsafe sbyte sb(ChartClass* e, int style)
+	public static unsafe sbyte rc_chart_set_text_style(ChartClass* e, int style)
 	{
 		*(int*)((byte*)e + 4616) = style;
 		return 1;
 	}
 
-	public static unsafe sbyte sd(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_chart_set_text_size(ChartClass* e, ushort value)
 	{
 		*(ushort*)((byte*)e + 4614) = value;
 		return 1;
 	}
 
-	public static unsafe ushort se(ChartClass* e)
+	public static unsafe ushort rc_chart_get_text_size(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 4614);
 	}
 
-	public static unsafe byte sf(ChartClass* e)
+	public static unsafe byte rc_chart_get_display(ChartClass* e)
 	{
 		return *((byte*)e + 3212);
 	}
@@ -770,20 +780,20 @@ internal unsafe partial class Module
 		return 1;
 	}
 
-	public static unsafe sbyte sm(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_chart_set_axes_precision(ChartClass* e, ushort value)
 	{
 		*(int*)((byte*)e + 4276) = 1;
 		*(ushort*)((byte*)e + 4280) = value;
 		return 1;
 	}
 
-	public static unsafe sbyte sn(ChartClass* e)
+	public static unsafe sbyte rc_chart_undef_axes_precision(ChartClass* e)
 	{
 		*(int*)((byte*)e + 4276) = 0;
 		return 1;
 	}
 
-	public static unsafe short so(ChartClass* e)
+	public static unsafe short rc_chart_get_axes_precision(ChartClass* e)
 	{
 		if (*(int*)((byte*)e + 4276) != 0)
 		{
@@ -792,79 +802,79 @@ internal unsafe partial class Module
 		return -1;
 	}
 
-	public static unsafe sbyte sp(ChartClass* e, ushort* value)
+	public static unsafe sbyte rc_chart_set_value_prefix(ChartClass* e, ushort* value)
 	{
 		llStrCopyMaxW((ushort*)((byte*)e + 5056), value, 130U);
 		return 1;
 	}
 
-	public static unsafe ushort* sq(ChartClass* e)
+	public static unsafe ushort* rc_chart_get_value_prefix(ChartClass* e)
 	{
 		return (ushort*)((byte*)e + 5056);
 	}
 
-	public static unsafe sbyte sr(ChartClass* e, ushort* value)
+	public static unsafe sbyte rc_chart_set_value_suffix(ChartClass* e, ushort* value)
 	{
 		llStrCopyMaxW((ushort*)((byte*)e + 5186), value, 130U);
 		return 1;
 	}
 
-	public static unsafe ushort* ss(ChartClass* e)
+	public static unsafe ushort* rc_chart_get_value_suffix(ChartClass* e)
 	{
 		return (ushort*)((byte*)e + 5186);
 	}
 
-	public static unsafe sbyte st(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_chart_set_value_decimal_sep(ChartClass* e, ushort value)
 	{
 		*(ushort*)((byte*)e + 5316) = value;
 		return 1;
 	}
 
-	public static unsafe ushort su(ChartClass* e)
+	public static unsafe ushort rc_chart_get_value_decimal_sep(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 5316);
 	}
 
-	public static unsafe sbyte sv(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_chart_set_value_thousand_sep(ChartClass* e, ushort value)
 	{
 		*(ushort*)((byte*)e + 5318) = value;
 		return 1;
 	}
 
-	public static unsafe ushort sw(ChartClass* e)
+	public static unsafe ushort rc_chart_get_value_thousand_sep(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 5318);
 	}
 
-	public static unsafe sbyte sx(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_chart_set_horizontal_label_title_angle(ChartClass* e, ushort value)
 	{
 		*(ushort*)((byte*)e + 4354) = value;
 		return 1;
 	}
 
-	public static unsafe ushort sy(ChartClass* e)
+	public static unsafe ushort rc_chart_get_horizontal_label_title_angle(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 4354);
 	}
 
-	public static unsafe sbyte sz(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_chart_set_vertical_label_title_angle(ChartClass* e, ushort value)
 	{
 		*(ushort*)((byte*)e + 4356) = value;
 		return 1;
 	}
 
-	public static unsafe ushort ta(ChartClass* e)
+	public static unsafe ushort rc_chart_get_vertical_label_title_angle(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 4356);
 	}
 
-	public static unsafe sbyte tb(ChartClass* e, ushort value)
+	public static unsafe sbyte rc_turbine_set_anim_speed(ChartClass* e, ushort value)
 	{
 		*(ushort*)((byte*)e + 4352) = value;
 		return 1;
 	}
 
-	public static unsafe ushort tc(ChartClass* e)
+	public static unsafe ushort rc_turbine_get_anim_speed(ChartClass* e)
 	{
 		return *(ushort*)((byte*)e + 4352);
 	}
@@ -899,17 +909,17 @@ internal unsafe partial class Module
 		*height = *(uint*)((byte*)e + 4340);
 	}
 
-	public static unsafe ushort ts(ChartClass* e)
+	public static unsafe ushort rc_chart_get_width(ChartClass* e)
 	{
 		return (ushort)(*(int*)((byte*)e + 4336));
 	}
 
-	public static unsafe ushort tt(ChartClass* e)
+	public static unsafe ushort rc_chart_get_height(ChartClass* e)
 	{
 		return (ushort)(*(int*)((byte*)e + 4340));
 	}
 
-	public static unsafe ushort tu(ChartClass* e)
+	public static unsafe ushort rc_chart_get_media_width(ChartClass* e)
 	{
 		ushort result;
 		uint num = (uint)(*(int*)((byte*)e + 4344));
@@ -933,7 +943,7 @@ internal unsafe partial class Module
 		return result;
 	}
 
-	public static unsafe ushort tv(ChartClass* e)
+	public static unsafe ushort rc_chart_get_media_height(ChartClass* e)
 	{
 		ushort result;
 		uint num = (uint)(*(int*)((byte*)e + 4348));
@@ -957,7 +967,7 @@ internal unsafe partial class Module
 		return result;
 	}
 
-	public static unsafe void tw(ChartClass* e, [In] ushort* location)
+	public static unsafe void rc_chart_set_audio_url(ChartClass* e, [In] ushort* location)
 	{
 		if (location != null)
 		{
@@ -967,58 +977,58 @@ internal unsafe partial class Module
 		*(ushort*)((byte*)e + 2168) = 0;
 	}
 
-	public static unsafe void tx(ChartClass* e, [In] int autoStart)
+	public static unsafe void rc_chart_set_audio_autostart(ChartClass* e, [In] int autoStart)
 	{
 		*(int*)((byte*)e + 3208) = autoStart;
 	}
 
-	public static unsafe sbyte tz(ChartClass* e, int value)
+	public static unsafe sbyte rc_chart_set_3d_angle(ChartClass* e, int value)
 	{
 		*(int*)((byte*)e + 4300) = 1;
 		*(int*)((byte*)e + 4304) = value;
 		return 1;
 	}
 
-	public static unsafe sbyte ua(ChartClass* e, int value)
+	public static unsafe sbyte rc_chart_set_3d_depth(ChartClass* e, int value)
 	{
 		*(int*)((byte*)e + 4300) = 1;
 		*(int*)((byte*)e + 4308) = value;
 		return 1;
 	}
 
-	public static unsafe sbyte ub(ChartClass* e)
+	public static unsafe sbyte rc_chart_undef_3d(ChartClass* e)
 	{
 		*(int*)((byte*)e + 4300) = 0;
 		return 1;
 	}
 
-	public static unsafe sbyte uc(ChartClass* e, int value)
+	public static unsafe sbyte rc_chart_set_axes_min(ChartClass* e, int value)
 	{
 		*(int*)((byte*)e + 4284) = 1;
 		*(int*)((byte*)e + 4288) = value;
 		return 1;
 	}
 
-	public static unsafe sbyte ud(ChartClass* e, int value)
+	public static unsafe sbyte rc_chart_set_axes_max(ChartClass* e, int value)
 	{
 		*(int*)((byte*)e + 4292) = 1;
 		*(int*)((byte*)e + 4296) = value;
 		return 1;
 	}
 
-	public static unsafe sbyte ue(ChartClass* e)
+	public static unsafe sbyte rc_chart_undef_axes_min(ChartClass* e)
 	{
 		*(int*)((byte*)e + 4284) = 0;
 		return 1;
 	}
 
-	public static unsafe sbyte uf(ChartClass* e)
+	public static unsafe sbyte rc_chart_undef_axes_max(ChartClass* e)
 	{
 		*(int*)((byte*)e + 4292) = 0;
 		return 1;
 	}
 
-	public static unsafe sbyte ug(ChartClass* e, [Out] int* value)
+	public static unsafe sbyte rc_chart_get_axes_min(ChartClass* e, [Out] int* value)
 	{
 		if (*(int*)((byte*)e + 4284) == 0)
 		{
@@ -1028,7 +1038,7 @@ internal unsafe partial class Module
 		return 1;
 	}
 
-	public static unsafe sbyte uh(ChartClass* e, [Out] int* value)
+	public static unsafe sbyte rc_chart_get_axes_max(ChartClass* e, [Out] int* value)
 	{
 		if (*(int*)((byte*)e + 4292) == 0)
 		{
@@ -1048,23 +1058,23 @@ internal unsafe partial class Module
 		return 1;
 	}
 
-	public static unsafe ushort* uj(ChartClass* e)
+	public static unsafe ushort* rc_chart_get_axes_style(ChartClass* e)
 	{
 		return (ushort*)((byte*)e + 88);
 	}
 
-	public static unsafe sbyte uk(ChartClass* e, ushort* value)
+	public static unsafe sbyte rc_chart_set_axes_style(ChartClass* e, ushort* value)
 	{
 		llStrCopyMaxW((ushort*)((byte*)e + 88), value, 520U);
 		return 1;
 	}
 
-	public static unsafe ushort* un(ChartClass* e)
+	public static unsafe ushort* rc_chart_get_anim_style(ChartClass* e)
 	{
 		return (ushort*)((byte*)e + 1128);
 	}
 
-	public static unsafe sbyte uo(ChartClass* e, ushort* value)
+	public static unsafe sbyte rc_chart_set_anim_style(ChartClass* e, ushort* value)
 	{
 		llStrCopyMaxW((ushort*)((byte*)e + 1128), value, 520U);
 		return 1;
