@@ -52,4 +52,12 @@ namespace RichChart.Tests
     public override void FlushResponse(bool finalFlush) { }
     public override void EndOfRequest() { }
   }
+
+  // A page that asks for a media type, through the component's protected overloads.
+  public class PdfPage : global::RichChart.RichChart
+  {
+    public bool GeneratePdf() { return GeneratePDF(); }
+    public bool GenerateAs(string mediaType) { return Generate(mediaType); }
+    public bool ServeCachedPdf(string reference) { return ServeCached(reference, "pdf"); }
+  }
 }
