@@ -49,7 +49,7 @@ internal unsafe class TurbineState
   public string BaseDirectory;
   public Dictionary<string, string> Vars = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
   public ChartState Chart = new ChartState();
-  public ChartClass* Chart_;
+  public ChartClass* Record;
   public ChartClass* Edit;
   public IntPtr Handed;
   public IntPtr Memory;
@@ -138,7 +138,7 @@ internal unsafe partial class Module
     *(TurbineClass**)((byte*)e + TURBINE_OFFSET) = t;
     TurbineState state = new TurbineState();
     state.BaseDirectory = Str(baseDirectory);
-    state.Chart_ = e;
+    state.Record = e;
     state.Edit = e;
     lock (s_turbines)
     {
@@ -150,7 +150,7 @@ internal unsafe partial class Module
 
   public static ChartClass* rc_turbine_get_chart(TurbineClass* t)
   {
-    return State(t).Chart_;
+    return State(t).Record;
   }
 
   public static void rc_chart_init(ChartClass* e)
@@ -306,6 +306,16 @@ internal unsafe partial class Module
     return 1;
   }
 
+  // Links and tooltips: only rows that exist take one.
+  private static sbyte SetRow(ChartClass* e, ushort index, ushort row, Func<ChartSeries, List<string>> rows, ushort* value)
+  {
+    ChartSeries series = Series(e, index);
+    if (series == null || row >= rc_chart_get_num_rows(e))
+      return 0;
+    Put(rows(series), row, Str(value));
+    return 1;
+  }
+
   public static ushort* rc_chart_get_series_link(ChartClass* e, ushort index, ushort row)
   {
     ChartSeries series = Series(e, index);
@@ -314,11 +324,7 @@ internal unsafe partial class Module
 
   public static sbyte rc_chart_set_series_link(ChartClass* e, ushort index, ushort row, ushort* link)
   {
-    ChartSeries series = Series(e, index);
-    if (series == null || row >= rc_chart_get_num_rows(e))
-      return 0;
-    Put(series.Links, row, Str(link));
-    return 1;
+    return SetRow(e, index, row, series => series.Links, link);
   }
 
   public static ushort* rc_chart_get_series_tooltip(ChartClass* e, ushort index, ushort row)
@@ -329,11 +335,7 @@ internal unsafe partial class Module
 
   public static sbyte rc_chart_set_series_tooltip(ChartClass* e, ushort index, ushort row, ushort* tooltip)
   {
-    ChartSeries series = Series(e, index);
-    if (series == null || row >= rc_chart_get_num_rows(e))
-      return 0;
-    Put(series.Tooltips, row, Str(tooltip));
-    return 1;
+    return SetRow(e, index, row, series => series.Tooltips, tooltip);
   }
 
   public static ushort* rc_chart_get_series_style(ChartClass* e, ushort index)
@@ -408,7 +410,7 @@ internal unsafe partial class Module
 
   public static void rc_chart_set_palette(ChartClass* e, ushort palette)
   {
-    State(e).Chart.Palette = palette % s_palettes.GetLength(0);
+    State(e).Chart.Palette = palette;
   }
 
   public static sbyte rc_chart_set_color(ChartClass* e, ushort index, byte r, byte g, byte b)
@@ -596,7 +598,7 @@ internal unsafe partial class Module
   {
     TurbineState state = State(t);
     List<string> fonts = new List<string>();
-    fonts.Add(Str(rc_chart_get_text_font(state.Chart_)) ?? "Arial");
+    fonts.Add(Str(rc_chart_get_text_font(state.Record)) ?? "Arial");
     foreach (ChartOverlay overlay in state.Chart.Overlays)
       if (overlay.IsText && !string.IsNullOrEmpty(overlay.Font) && !fonts.Contains(overlay.Font))
         fonts.Add(overlay.Font);
