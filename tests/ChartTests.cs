@@ -163,6 +163,11 @@ namespace RichChart.Tests
       Assert.Equal(" USD", chart.Axes.ValueSuffix);
       Assert.Equal(',', chart.Axes.ValueDecimalSeparator);
       Assert.Equal('.', chart.Axes.ValueThousandSeparator);
+      chart.Axes.ValuePrefix = new string('$', 70);
+      chart.Axes.ValueSuffix = new string('%', 70);
+      Assert.Equal(new string('$', 64), chart.Axes.ValuePrefix);
+      Assert.Equal(new string('%', 64), chart.Axes.ValueSuffix);
+      Assert.Equal(',', chart.Axes.ValueDecimalSeparator);
     }
 
     [Fact]
@@ -207,6 +212,9 @@ namespace RichChart.Tests
       Assert.Equal(layout, chart.LayoutSrc);
       Assert.Equal(Color.FromArgb(0x10, 0x20, 0x30), chart.FrameColor);
       Assert.Equal(5, chart.Compress);
+      File.WriteAllText(layout, "frame.color=rgb(16,32,48)\n");
+      chart.LayoutSrc = layout;
+      Assert.Equal(OrientationEnum.rcOrientationHorizontal, chart.Orientation);
       Assert.Equal("Layout not found: expecting a .settings file", Message(() => chart.LayoutSrc = "missing.settings"));
       Assert.Equal("Layout not found: expecting a .settings file", Message(() => chart.LayoutSrc = Path.GetTempPath()));
 

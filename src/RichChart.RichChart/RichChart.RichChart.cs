@@ -667,7 +667,7 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte rc_chart_set_frame_color(ChartClass* e, ushort* color)
 	{
-		llStrCopyMaxW((ushort*)((byte*)e + 4908), color, 20U);
+		llStrCopyMaxW((ushort*)((byte*)e + 4908), color, 10U);
 		return 1;
 	}
 
@@ -804,7 +804,7 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte rc_chart_set_value_prefix(ChartClass* e, ushort* value)
 	{
-		llStrCopyMaxW((ushort*)((byte*)e + 5056), value, 130U);
+		llStrCopyMaxW((ushort*)((byte*)e + 5056), value, 65U);
 		return 1;
 	}
 
@@ -815,7 +815,7 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte rc_chart_set_value_suffix(ChartClass* e, ushort* value)
 	{
-		llStrCopyMaxW((ushort*)((byte*)e + 5186), value, 130U);
+		llStrCopyMaxW((ushort*)((byte*)e + 5186), value, 65U);
 		return 1;
 	}
 
