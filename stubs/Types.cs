@@ -1,5 +1,5 @@
 // Stand-in for the native Turbine chart engine (not rebuilt here): the types and natives
-// that the compiled part of the engine (src/RichChart.RichChart) names, and the chart and
+// that the compiled part of the engine (src/Module.cs) names, and the chart and
 // turbine records the component reaches into.
 using System;
 using System.Runtime.CompilerServices;
@@ -23,7 +23,7 @@ internal struct cg { }
 internal struct ch { }
 internal struct ci { }
 
-// The engine's chart record: the fields of src/RichChart.RichChart live at fixed offsets
+// The engine's chart record: the fields of src/Module.cs live at fixed offsets
 // of the block; the turbine pointer is kept at offset 4900.
 internal unsafe struct ChartClass
 {
