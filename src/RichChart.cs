@@ -321,7 +321,7 @@ namespace RichChart
         {
           do
           {
-            if (Module.rc_chart_is_subtype_compati(m_chart, Module.rc_chart_get_subtype(m_chart), Module.rc_chart_get_series_style( m_chart, (ushort)i)) != 0)
+            if (Module.rc_chart_is_subtype_compatible(m_chart, Module.rc_chart_get_subtype(m_chart), Module.rc_chart_get_series_style( m_chart, (ushort)i)) != 0)
             {
 	          i = i + 1;
             }

@@ -37,13 +37,13 @@ internal unsafe partial class Module
     return 0;
   }
 
-  public static int rc_chart_is_subtype_compati(ChartClass* e, int subtype, ushort* style)
+  public static int rc_chart_is_subtype_compatible(ChartClass* e, int subtype, ushort* style)
   {
     string src = Str(style);
     if (string.IsNullOrEmpty(src))
       return 1;
     bool pieStyle = Path.GetFileName(src).IndexOf("pie", StringComparison.OrdinalIgnoreCase) >= 0;
-    return (subtype == 3) == pieStyle ? 1 : 0;
+    return (subtype == (int) RichChart.SubTypeEnum.rcSubTypePie) == pieStyle ? 1 : 0;
   }
 
   public static int rc_export_get_type(TurbineClass* t, ushort* mediaType)
