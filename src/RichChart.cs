@@ -347,9 +347,9 @@ namespace RichChart
 
       unsafe 
       {        
-        IntPtr filename2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(filename);
+        IntPtr i_filename = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(filename);
 
-        if (Module.rc_turbine_save_media_to_file(m_turbine, (ushort *) filename2.ToPointer(), mediaTypeInt)== 0)
+        if (Module.rc_turbine_save_media_to_file(m_turbine, (ushort *) i_filename.ToPointer(), mediaTypeInt)== 0)
         {	
 	      int value_err_code = m_turbine->lasterror;
 
@@ -365,12 +365,12 @@ namespace RichChart
 			      message = "Error generating to file";
 			      break;
 	      }
-  	    System.Runtime.InteropServices.Marshal.FreeHGlobal(filename2);
+  	    System.Runtime.InteropServices.Marshal.FreeHGlobal(i_filename);
         throw new System.Exception(message);
 	    }
 	    else
 	    {
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(filename2);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(i_filename);
 	    }
       }
       
@@ -1291,10 +1291,10 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          Module.rc_chart_set_text_font(m_chart,  (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          IntPtr i_value;
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          Module.rc_chart_set_text_font(m_chart,  (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
         }
       }
     }    
@@ -1350,12 +1350,12 @@ namespace RichChart
       {
         if (m_turbine==null) return OrientationEnum.rcOrientationHorizontal;
         
-        ushort subtype;
+        ushort flow;
         unsafe 
         {
-          subtype = Module.rc_chart_get_flow(m_chart);
+          flow = Module.rc_chart_get_flow(m_chart);
         }
-        switch (subtype)
+        switch (flow)
         {
           case 104:
           case 72:
@@ -1601,10 +1601,10 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          Module.rc_chart_set_audio_url(m_chart, (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          IntPtr i_value;
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          Module.rc_chart_set_audio_url(m_chart, (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
         }
       }
     }
@@ -1638,10 +1638,10 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          Module.rc_chart_set_axes_style(m_chart, (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          IntPtr i_value;
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          Module.rc_chart_set_axes_style(m_chart, (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
         }
         
       }
@@ -1667,11 +1667,11 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
+          IntPtr i_value;
           sbyte retval;          
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          retval = Module.rc_chart_set_axes_style_class(m_chart, (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          retval = Module.rc_chart_set_axes_style_class(m_chart, (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
           
           if (retval==0)
             throw new System.Exception("Axes style does not exist");          
@@ -1702,10 +1702,10 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          Module.rc_chart_set_anim_style(m_chart,(ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          IntPtr i_value;
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          Module.rc_chart_set_anim_style(m_chart,(ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
         }
         
       }
@@ -1731,11 +1731,11 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
+          IntPtr i_value;
           sbyte retval;          
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          retval = Module.rc_chart_set_anim_style_class(m_chart , (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          retval = Module.rc_chart_set_anim_style_class(m_chart , (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
           
           if (retval==0)
             throw new System.Exception("Animation style does not exist");          
@@ -1763,11 +1763,11 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
+          IntPtr i_value;
           sbyte retval;          
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          retval = Module.rc_chart_set_layout(m_chart, (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          retval = Module.rc_chart_set_layout(m_chart, (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
           
           if (retval==0)
             throw new System.Exception("Layout not found: expecting a .settings file");
@@ -2008,10 +2008,10 @@ namespace RichChart
         
         unsafe 
         {
-          IntPtr value2;
-          value2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-          Module.rc_chart_set_link_target(m_chart, (ushort *) value2.ToPointer());
-          System.Runtime.InteropServices.Marshal.FreeHGlobal(value2);
+          IntPtr i_value;
+          i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
+          Module.rc_chart_set_link_target(m_chart, (ushort *) i_value.ToPointer());
+          System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
         }
       }
     }    
