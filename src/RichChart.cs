@@ -88,8 +88,7 @@ namespace RichChart
           Byte[] buffer = new Byte[outSize];
           try
           {
-	        IntPtr hglobal = (IntPtr)pMemory;
-	        System.Runtime.InteropServices.Marshal.Copy(hglobal, buffer, 0, outSize);
+	        System.Runtime.InteropServices.Marshal.Copy((IntPtr)pMemory, buffer, 0, outSize);
           }
           catch(Exception e)
           {
@@ -317,7 +316,7 @@ namespace RichChart
       i = 0;
       unsafe 
       {        
-        if ((uint) 0< Module.rc_chart_get_num_series(m_chart))
+        if (0 < Module.rc_chart_get_num_series(m_chart))
         {
           do
           {
@@ -331,7 +330,7 @@ namespace RichChart
             }  
           } while (i < Module.rc_chart_get_num_series(m_chart));
         }
-        Module.rc_export_media_set_edit(m_turbine, Module.rc_export_media_new(m_chart, (ushort)0, (ushort)0), (ushort)0); 
+        Module.rc_export_media_set_edit(m_turbine, Module.rc_export_media_new(m_chart, 0, 0), 0); 
         
         IntPtr i_mediaType = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(mediaType);
         int mediaTypeInt = Module.rc_export_get_type(m_turbine, (ushort *) i_mediaType.ToPointer());
@@ -641,9 +640,9 @@ namespace RichChart
       unsafe 
       {
         index = (ushort) seriesIndex;
-        rval = Module.rc_chart_get_color_r(m_chart,(ushort) index);
-        gval = Module.rc_chart_get_color_g(m_chart,(ushort) index);
-        bval = Module.rc_chart_get_color_b(m_chart,(ushort) index);      
+        rval = Module.rc_chart_get_color_r(m_chart,index);
+        gval = Module.rc_chart_get_color_g(m_chart,index);
+        bval = Module.rc_chart_get_color_b(m_chart,index);      
       }
       
       return Color.FromArgb(rval,gval,bval);
@@ -670,9 +669,9 @@ namespace RichChart
       unsafe 
       {
         index = (ushort) rowIndex;
-        rval = Module.rc_chart_get_color_row_r(m_chart,(ushort) index);
-        gval = Module.rc_chart_get_color_row_g(m_chart,(ushort) index);
-        bval = Module.rc_chart_get_color_row_b(m_chart,(ushort) index);      
+        rval = Module.rc_chart_get_color_row_r(m_chart,index);
+        gval = Module.rc_chart_get_color_row_g(m_chart,index);
+        bval = Module.rc_chart_get_color_row_b(m_chart,index);      
       }
       
       return Color.FromArgb(rval,gval,bval);
@@ -701,14 +700,10 @@ namespace RichChart
     {
       if (m_turbine==null) return null;
       
-      string val;
-
       unsafe 
       {
-        val = new string( (char*)Module.rc_chart_get_series_value(m_chart,(ushort) seriesIndex, (ushort) rowIndex));    
+        return new string( (char*)Module.rc_chart_get_series_value(m_chart,(ushort) seriesIndex, (ushort) rowIndex));
       }
-      
-      return val;
     }
     
     public void set_SeriesValue(Int32 seriesIndex, Int32 rowIndex, string value)
@@ -732,14 +727,10 @@ namespace RichChart
     {
       if (m_turbine==null) return null;
       
-      string val;
-      
       unsafe 
       {
-        val = new string( (char*) Module.rc_chart_get_series_title(m_chart,(ushort) seriesIndex));
+        return new string( (char*) Module.rc_chart_get_series_title(m_chart,(ushort) seriesIndex));
       }
-      
-      return val;
     }
     
     public void set_SeriesTitle(Int32 seriesIndex, string value)
@@ -796,14 +787,10 @@ namespace RichChart
     {
       if (m_turbine==null) return null;
       
-      string val;
-      
       unsafe 
       {
-        val =    new string( (char*) Module.rc_chart_get_labels_value(m_chart,(ushort) rowIndex));      
+        return new string( (char*) Module.rc_chart_get_labels_value(m_chart,(ushort) rowIndex));
       }
-      
-      return val;
     }
     
     public void set_AxesIndepLabel(Int32 rowIndex, string  value)
@@ -920,7 +907,7 @@ namespace RichChart
 
         unsafe 
         {
-          if (Module.rc_chart_set_value_decimal_sep(m_chart, (ushort) value)==0)
+          if (Module.rc_chart_set_value_decimal_sep(m_chart, value)==0)
             throw new System.Exception("Flash Engine error");
         }
       }
@@ -943,7 +930,7 @@ namespace RichChart
         
         unsafe 
         {
-          if (Module.rc_chart_set_value_thousand_sep(m_chart, (ushort) value)==0)
+          if (Module.rc_chart_set_value_thousand_sep(m_chart, value)==0)
             throw new System.Exception("Flash Engine error");
         }
       }
@@ -955,7 +942,6 @@ namespace RichChart
       
       unsafe 
       {
-        string val;
         char * ret;
 
         ret = (char*) Module.rc_chart_get_series_link(m_chart, (ushort) seriesIndex, (ushort) rowIndex);
@@ -963,8 +949,7 @@ namespace RichChart
         if (ret==null)
           throw new System.Exception("Series does not exist");
 
-        val = new string (ret);  
-        return val;
+        return new string (ret);
       }
     }    
     
@@ -1025,7 +1010,6 @@ namespace RichChart
       
       unsafe 
       {
-        string val;
         char * ret;
 
         ret = (char*) Module.rc_chart_get_series_tooltip(m_chart, (ushort) seriesIndex, (ushort) rowIndex);
@@ -1033,8 +1017,7 @@ namespace RichChart
         if (ret==null)
           throw new System.Exception("Series does not exist");
         
-        val = new string (ret);  
-        return val;
+        return new string (ret);
       }
     }    
     
@@ -1096,7 +1079,6 @@ namespace RichChart
       
       unsafe 
       {
-        string val;
         char * ret;
 
         ret = (char*) Module.rc_chart_get_series_style(m_chart, (ushort) seriesIndex);
@@ -1104,8 +1086,7 @@ namespace RichChart
         if (ret==null)
           throw new System.Exception("Series does not exist");
         
-        val = new string (ret);  
-        return val;
+        return new string (ret);
       }
     }
     
@@ -1132,7 +1113,6 @@ namespace RichChart
       {
         if (m_turbine==null) return "";
         
-        string val;
         char * ret;
 
         ret = (char*) Module.rc_chart_get_series_style_class(m_chart, (ushort) seriesIndex);
@@ -1140,8 +1120,7 @@ namespace RichChart
         if (ret==null)
           throw new System.Exception("Series does not exist");
         
-        val = new string (ret);  
-        return val;
+        return new string (ret);
       }
     }
        
@@ -1151,13 +1130,10 @@ namespace RichChart
       
       unsafe 
       {
-        ushort index;
-        index=(ushort) seriesIndex;
-        
         IntPtr i_value;
         sbyte retval;
         i_value = System.Runtime.InteropServices.Marshal.StringToHGlobalAuto(value);
-        retval = Module.rc_chart_set_series_style_class(m_chart,index, (ushort *) i_value.ToPointer());
+        retval = Module.rc_chart_set_series_style_class(m_chart,(ushort) seriesIndex, (ushort *) i_value.ToPointer());
         System.Runtime.InteropServices.Marshal.FreeHGlobal(i_value);
         
         if (retval==0)
@@ -1274,15 +1250,13 @@ namespace RichChart
 
         unsafe 
         {
-          string val;
           char * retval;
           retval = (char *) Module.rc_chart_get_text_font(m_chart);
 
           if (retval == null)
               retval = (char *) Module.rc_chart_get_default_text_font(m_chart);                    
           
-          val = new string ( retval);
-          return val;
+          return new string ( retval);
         }
       }
       set
@@ -1625,10 +1599,7 @@ namespace RichChart
         
         unsafe 
         {
-          string val;
-          val = new string( (char*) Module.rc_chart_get_axes_style(m_chart));
-          
-          return val;
+          return new string( (char*) Module.rc_chart_get_axes_style(m_chart));
         }
       }
       
@@ -1655,9 +1626,7 @@ namespace RichChart
         
         unsafe 
         {
-          string val;
-          val = new string( (char*) Module.rc_chart_get_axes_style_class(m_chart));          
-          return val;
+          return new string( (char*) Module.rc_chart_get_axes_style_class(m_chart));
         }
       }      
       
@@ -1689,10 +1658,7 @@ namespace RichChart
         
         unsafe 
         {
-          string val;
-          val = new string( (char*) Module.rc_chart_get_anim_style(m_chart));
-          
-          return val;
+          return new string( (char*) Module.rc_chart_get_anim_style(m_chart));
         }
       }
       
@@ -1719,9 +1685,7 @@ namespace RichChart
         
         unsafe 
         {
-          string val;
-          val = new string( (char*) Module.rc_chart_get_anim_style_class(m_chart));          
-          return val;
+          return new string( (char*) Module.rc_chart_get_anim_style_class(m_chart));
         }
       }      
       
@@ -1751,9 +1715,7 @@ namespace RichChart
         
         unsafe 
         {
-          string val;
-          val = new string( (char*) Module.rc_chart_get_layout(m_chart));
-          return val;
+          return new string( (char*) Module.rc_chart_get_layout(m_chart));
         }
       }
       
@@ -1995,10 +1957,7 @@ namespace RichChart
         
         unsafe 
         {
-          string val;
-          val = new string( (char*) Module.rc_chart_get_link_target(m_chart));
-
-          return val;
+          return new string( (char*) Module.rc_chart_get_link_target(m_chart));
         }
       }
 
@@ -2348,7 +2307,6 @@ namespace RichChart
       
       unsafe
       {  
-        string value;
         char * retval;
         IntPtr i_name; 
         
@@ -2356,9 +2314,7 @@ namespace RichChart
         retval = (char *) Module.rc_chart_get_varstr(m_chart, (ushort *) i_name.ToPointer());
         System.Runtime.InteropServices.Marshal.FreeHGlobal(i_name);        
         
-        value= new string (retval); 
-
-        return value;
+        return new string (retval);
       }
     }
       
@@ -2418,7 +2374,7 @@ namespace RichChart
           if (m_turbine==null) return m_width;
           unsafe
           {  
-            return ((int) Module.rc_chart_get_media_width(m_chart));
+            return Module.rc_chart_get_media_width(m_chart);
           }
         }                
     }
