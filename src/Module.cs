@@ -475,12 +475,12 @@ internal unsafe partial class Module
 	[SuppressUnmanagedCodeSecurity]
 	public static extern uint RegistryGetValueStringWA([In] HKEY__* p0, [In] sbyte* p1, [In] sbyte* p2, [Out] ushort* p3, [In] uint p4);
 
-	public static unsafe int pf([In] MFileClass* e)
+	public static unsafe int mfileGetPos([In] MFileClass* e)
 	{
 		return *(int*)e;
 	}
 
-	public static unsafe int pi([In] MFileClass* e, [In] void* buf, [In] uint len)
+	public static unsafe int mfileWrite([In] MFileClass* e, [In] void* buf, [In] uint len)
 	{
 		if (pg(e, len) == null)
 		{
@@ -496,7 +496,7 @@ internal unsafe partial class Module
 		return (int)len;
 	}
 
-	public static unsafe int pj([In] MFileClass* e, [In] uint start, [In] void* buf, [In] uint len)
+	public static unsafe int mfileWriteAt([In] MFileClass* e, [In] uint start, [In] void* buf, [In] uint len)
 	{
 		uint num = (uint)(*(int*)((byte*)e + 4));
 		if (start > num)
@@ -527,7 +527,7 @@ internal unsafe partial class Module
 		return result;
 	}
 
-	public static unsafe int pl([In] MFileClass* e, [In] sbyte* str)
+	public static unsafe int mfileWriteStrA([In] MFileClass* e, [In] sbyte* str)
 	{
 		uint num = llStrLenA(str);
 		int result;
@@ -549,7 +549,7 @@ internal unsafe partial class Module
 		return result;
 	}
 
-	public static unsafe int pm([In] MFileClass* e, [In] ushort* str)
+	public static unsafe int mfileWriteStrW([In] MFileClass* e, [In] ushort* str)
 	{
 		uint num = llStrLenW(str) << 1;
 		int result;
@@ -600,8 +600,7 @@ internal unsafe partial class Module
 			uint num2;
 			for (uint num3 = size; num3 > 0U; num3 -= 1U)
 			{
-				sbyte value = (sbyte)(*data);
-				num = (uint)llToLowerA(value) + num * 16U;
+				num = (uint)llToLowerA((sbyte)(*data)) + num * 16U;
 				data++;
 				num2 = (num & 4026531840U);
 				if (num2 != 0U)
@@ -614,7 +613,7 @@ internal unsafe partial class Module
 		return num;
 	}
 
-	public static unsafe void pp([In] MHashClass* e)
+	public static unsafe void mhashFreeEntries([In] MHashClass* e)
 	{
 		if (*(int*)((byte*)e + 24) != 0)
 		{
@@ -630,11 +629,10 @@ internal unsafe partial class Module
 			{
 				num3 = num2;
 			}
-			uint num4 = num3;
-			if (0U < num4)
+			if (0U < num3)
 			{
 				hashentry* ptr2 = (hashentry*)((byte*)ptr + 4);
-				for (uint num5 = num4; num5 > 0U; num5 -= 1U)
+				for (uint num5 = num3; num5 > 0U; num5 -= 1U)
 				{
 					if (*(int*)((byte*)ptr2 + 4) != -2)
 					{
@@ -650,10 +648,10 @@ internal unsafe partial class Module
 		}
 	}
 
-	public static unsafe void* pv([In] MFileClass* e, [In] uint i)
+	public static unsafe void* mfileDestroy([In] MFileClass* e, [In] uint flags)
 	{
 		vk(e);
-		if ((i & 1U) != 0U)
+		if ((flags & 1U) != 0U)
 		{
 			delete(e);
 		}
@@ -775,8 +773,7 @@ internal unsafe partial class Module
 		{
 			llMemFree((void*)num);
 		}
-		ushort* value2 = si(e, value);
-		*(ushort**)((byte*)e + 3220) = llStrDupW(value2);
+		*(ushort**)((byte*)e + 3220) = llStrDupW(si(e, value));
 		return 1;
 	}
 
@@ -889,7 +886,7 @@ internal unsafe partial class Module
 		return (ushort*)((byte*)e + 3224);
 	}
 
-	public static unsafe void tn(ChartClass* e, uint* width, uint* height)
+	public static unsafe void rc_chart_get_size(ChartClass* e, uint* width, uint* height)
 	{
 		uint num = (uint)(*(int*)((byte*)e + 4264));
 		if (num != 0U)
@@ -1048,7 +1045,7 @@ internal unsafe partial class Module
 		return 1;
 	}
 
-	public static unsafe sbyte ui(ChartClass* e, [Out] int* value)
+	public static unsafe sbyte rc_chart_get_3d_angle(ChartClass* e, [Out] int* value)
 	{
 		if (*(int*)((byte*)e + 4300) == 0)
 		{
@@ -1125,14 +1122,13 @@ internal unsafe partial class Module
 
 	public static unsafe int uv([In] cf* e, [Out] uint* item)
 	{
-		if ((uint)pj(*(MFileClass**)e, (uint)(*(int*)((byte*)e + 8) << 2), item, 4U) < 4U)
+		if ((uint)mfileWriteAt(*(MFileClass**)e, (uint)(*(int*)((byte*)e + 8) << 2), item, 4U) < 4U)
 		{
 			return -1;
 		}
 		uint num = (uint)(*(int*)((byte*)e + 8));
-		uint result = num;
 		*(int*)((byte*)e + 8) = (int)num + 1;
-		return (int)result;
+		return (int)num;
 	}
 
 	public static unsafe uint* uw(cf* e, uint i)
@@ -1240,14 +1236,13 @@ internal unsafe partial class Module
 
 	public static unsafe int vc([In] ch* e, [Out] ChartSeriesClass** item)
 	{
-		if ((uint)pj(*(MFileClass**)e, (uint)(*(int*)((byte*)e + 8) << 2), item, 4U) < 4U)
+		if ((uint)mfileWriteAt(*(MFileClass**)e, (uint)(*(int*)((byte*)e + 8) << 2), item, 4U) < 4U)
 		{
 			return -1;
 		}
 		uint num = (uint)(*(int*)((byte*)e + 8));
-		uint result = num;
 		*(int*)((byte*)e + 8) = (int)num + 1;
-		return (int)result;
+		return (int)num;
 	}
 
 	public static unsafe ChartSeriesClass** vd([In] ch* e)
@@ -1322,7 +1317,7 @@ internal unsafe partial class Module
 		}
 	}
 
-	public static unsafe void* vi([In] DataStoreClass* e, [In] ushort* name, [Out] uint* size)
+	public static unsafe void* datastoreGet([In] DataStoreClass* e, [In] ushort* name, [Out] uint* size)
 	{
 		datastoreentry* ptr = vh(e, name);
 		if (ptr != null)
@@ -1336,7 +1331,7 @@ internal unsafe partial class Module
 		return null;
 	}
 
-	public static unsafe ushort* vj([In] DataStoreClass* e, [In] ushort* name)
+	public static unsafe ushort* datastoreGetStrW([In] DataStoreClass* e, [In] ushort* name)
 	{
 		datastoreentry* ptr = vh(e, name);
 		if (ptr != null)
