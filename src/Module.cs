@@ -488,21 +488,21 @@ internal unsafe partial class Module
 		}
 		llMemCopy(*(byte**)((byte*)e + 28) + *(int*)e, buf, len);
 		*(int*)e += (int)len;
-		uint num = (uint)(*(int*)e);
-		if (num > (uint)(*(int*)((byte*)e + 4)))
+		uint pos = (uint)(*(int*)e);
+		if (pos > (uint)(*(int*)((byte*)e + 4)))
 		{
-			*(int*)((byte*)e + 4) = (int)num;
+			*(int*)((byte*)e + 4) = (int)pos;
 		}
 		return (int)len;
 	}
 
 	public static unsafe int mfileWriteAt([In] MFileClass* e, [In] uint start, [In] void* buf, [In] uint len)
 	{
-		uint num = (uint)(*(int*)((byte*)e + 4));
-		if (start > num)
+		uint size = (uint)(*(int*)((byte*)e + 4));
+		if (start > size)
 		{
-			*(int*)e = (int)num;
-			if (pg(e, start - num + len) == null)
+			*(int*)e = (int)size;
+			if (pg(e, start - size + len) == null)
 			{
 				return 0;
 			}
@@ -517,10 +517,10 @@ internal unsafe partial class Module
 		{
 			llMemCopy(*(byte**)((byte*)e + 28) + *(int*)e, buf, len);
 			*(int*)e += (int)len;
-			uint num2 = (uint)(*(int*)e);
-			if (num2 > (uint)(*(int*)((byte*)e + 4)))
+			uint pos = (uint)(*(int*)e);
+			if (pos > (uint)(*(int*)((byte*)e + 4)))
 			{
-				*(int*)((byte*)e + 4) = (int)num2;
+				*(int*)((byte*)e + 4) = (int)pos;
 			}
 			result = (int)len;
 		}
@@ -529,120 +529,120 @@ internal unsafe partial class Module
 
 	public static unsafe int mfileWriteStrA([In] MFileClass* e, [In] sbyte* str)
 	{
-		uint num = llStrLenA(str);
+		uint len = llStrLenA(str);
 		int result;
-		if (pg(e, num) == null)
+		if (pg(e, len) == null)
 		{
 			result = 0;
 		}
 		else
 		{
-			llMemCopy(*(byte**)((byte*)e + 28) + *(int*)e, (void*)str, num);
-			*(int*)e += (int)num;
-			uint num2 = (uint)(*(int*)e);
-			if (num2 > (uint)(*(int*)((byte*)e + 4)))
+			llMemCopy(*(byte**)((byte*)e + 28) + *(int*)e, (void*)str, len);
+			*(int*)e += (int)len;
+			uint pos = (uint)(*(int*)e);
+			if (pos > (uint)(*(int*)((byte*)e + 4)))
 			{
-				*(int*)((byte*)e + 4) = (int)num2;
+				*(int*)((byte*)e + 4) = (int)pos;
 			}
-			result = (int)num;
+			result = (int)len;
 		}
 		return result;
 	}
 
 	public static unsafe int mfileWriteStrW([In] MFileClass* e, [In] ushort* str)
 	{
-		uint num = llStrLenW(str) << 1;
+		uint len = llStrLenW(str) << 1;
 		int result;
-		if (pg(e, num) == null)
+		if (pg(e, len) == null)
 		{
 			result = 0;
 		}
 		else
 		{
-			llMemCopy(*(byte**)((byte*)e + 28) + *(int*)e, (void*)str, num);
-			*(int*)e += (int)num;
-			uint num2 = (uint)(*(int*)e);
-			if (num2 > (uint)(*(int*)((byte*)e + 4)))
+			llMemCopy(*(byte**)((byte*)e + 28) + *(int*)e, (void*)str, len);
+			*(int*)e += (int)len;
+			uint pos = (uint)(*(int*)e);
+			if (pos > (uint)(*(int*)((byte*)e + 4)))
 			{
-				*(int*)((byte*)e + 4) = (int)num2;
+				*(int*)((byte*)e + 4) = (int)pos;
 			}
-			result = (int)num;
+			result = (int)len;
 		}
 		return result;
 	}
 
 	public static unsafe uint elfHash([In] byte* data, [In] uint size)
 	{
-		uint num = 0U;
+		uint hash = 0U;
 		if (size != 0U)
 		{
-			uint num2;
-			for (uint num3 = size; num3 > 0U; num3 -= 1U)
+			uint high;
+			for (uint left = size; left > 0U; left -= 1U)
 			{
-				num = num * 16U + (uint)(*data);
+				hash = hash * 16U + (uint)(*data);
 				data++;
-				num2 = (num & 4026531840U);
-				if (num2 != 0U)
+				high = (hash & 4026531840U);
+				if (high != 0U)
 				{
-					num ^= num2 >> 24;
+					hash ^= high >> 24;
 				}
-				num &= ~num2;
+				hash &= ~high;
 			}
 		}
-		return num;
+		return hash;
 	}
 
 	public static unsafe uint elfHashInsensitive([In] byte* data, [In] uint size)
 	{
-		uint num = 0U;
+		uint hash = 0U;
 		if (size != 0U)
 		{
-			uint num2;
-			for (uint num3 = size; num3 > 0U; num3 -= 1U)
+			uint high;
+			for (uint left = size; left > 0U; left -= 1U)
 			{
-				num = (uint)llToLowerA((sbyte)(*data)) + num * 16U;
+				hash = (uint)llToLowerA((sbyte)(*data)) + hash * 16U;
 				data++;
-				num2 = (num & 4026531840U);
-				if (num2 != 0U)
+				high = (hash & 4026531840U);
+				if (high != 0U)
 				{
-					num ^= num2 >> 24;
+					hash ^= high >> 24;
 				}
-				num &= ~num2;
+				hash &= ~high;
 			}
 		}
-		return num;
+		return hash;
 	}
 
 	public static unsafe void mhashFreeEntries([In] MHashClass* e)
 	{
 		if (*(int*)((byte*)e + 24) != 0)
 		{
-			hashentry* ptr = *(hashentry**)((byte*)e + 8);
+			hashentry* entries = *(hashentry**)((byte*)e + 8);
 			uint num = (uint)(*(int*)((byte*)e + 16));
 			uint num2 = (uint)(*(int*)((byte*)e + 12));
-			uint num3;
+			uint count;
 			if (num > num2)
 			{
-				num3 = num;
+				count = num;
 			}
 			else
 			{
-				num3 = num2;
+				count = num2;
 			}
-			if (0U < num3)
+			if (0U < count)
 			{
-				hashentry* ptr2 = (hashentry*)((byte*)ptr + 4);
-				for (uint num5 = num3; num5 > 0U; num5 -= 1U)
+				hashentry* entry = (hashentry*)((byte*)entries + 4);
+				for (uint left = count; left > 0U; left -= 1U)
 				{
-					if (*(int*)((byte*)ptr2 + 4) != -2)
+					if (*(int*)((byte*)entry + 4) != -2)
 					{
-						uint num6 = (uint)(*(int*)ptr2);
-						if (num6 != 0U)
+						uint value = (uint)(*(int*)entry);
+						if (value != 0U)
 						{
-							llMemFree((void*)num6);
+							llMemFree((void*)value);
 						}
 					}
-					ptr2 = (hashentry*)((byte*)ptr2 + 12);
+					entry = (hashentry*)((byte*)entry + 12);
 				}
 			}
 		}
@@ -719,10 +719,10 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte rv(ChartClass* e, ushort* value)
 	{
-		uint num = (uint)(*(int*)((byte*)e + 4828));
-		if (num != 0U)
+		uint old = (uint)(*(int*)((byte*)e + 4828));
+		if (old != 0U)
 		{
-			llMemFree((void*)num);
+			llMemFree((void*)old);
 		}
 		*(ushort**)((byte*)e + 4828) = llStrDupW(value);
 		return 1;
@@ -768,10 +768,10 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte sk(ChartClass* e, int value)
 	{
-		uint num = (uint)(*(int*)((byte*)e + 3220));
-		if (num != 0U)
+		uint old = (uint)(*(int*)((byte*)e + 3220));
+		if (old != 0U)
 		{
-			llMemFree((void*)num);
+			llMemFree((void*)old);
 		}
 		*(ushort**)((byte*)e + 3220) = llStrDupW(si(e, value));
 		return 1;
@@ -1126,9 +1126,9 @@ internal unsafe partial class Module
 		{
 			return -1;
 		}
-		uint num = (uint)(*(int*)((byte*)e + 8));
-		*(int*)((byte*)e + 8) = (int)num + 1;
-		return (int)num;
+		uint count = (uint)(*(int*)((byte*)e + 8));
+		*(int*)((byte*)e + 8) = (int)count + 1;
+		return (int)count;
 	}
 
 	public static unsafe uint* uw(cf* e, uint i)
@@ -1181,12 +1181,12 @@ internal unsafe partial class Module
 
 	public static unsafe int uz([In, Out] cg* e, [In] uint size)
 	{
-		uint num = size * 12U;
-		if (ph(*(MFileClass**)e, num) == null)
+		uint bytes = size * 12U;
+		if (ph(*(MFileClass**)e, bytes) == null)
 		{
 			return 0;
 		}
-		vz(*(MFileClass**)e, num);
+		vz(*(MFileClass**)e, bytes);
 		*(int*)((byte*)e + 8) = (int)size;
 		return 1;
 	}
@@ -1240,21 +1240,21 @@ internal unsafe partial class Module
 		{
 			return -1;
 		}
-		uint num = (uint)(*(int*)((byte*)e + 8));
-		*(int*)((byte*)e + 8) = (int)num + 1;
-		return (int)num;
+		uint count = (uint)(*(int*)((byte*)e + 8));
+		*(int*)((byte*)e + 8) = (int)count + 1;
+		return (int)count;
 	}
 
 	public static unsafe ChartSeriesClass** vd([In] ch* e)
 	{
-		uint num2;
-		uint num = (uint)(*(int*)((byte*)e + 8));
+		uint last;
+		uint count = (uint)(*(int*)((byte*)e + 8));
 		ChartSeriesClass** result;
-		if (num != 0U)
+		if (count != 0U)
 		{
-			num2 = num - 1U;
-			*(int*)((byte*)e + 8) = (int)num2;
-			result = (ChartSeriesClass**)(*(byte**)((byte*)e + 4) + num2 * 4U);
+			last = count - 1U;
+			*(int*)((byte*)e + 8) = (int)last;
+			result = (ChartSeriesClass**)(*(byte**)((byte*)e + 4) + last * 4U);
 		}
 		else
 		{
@@ -1319,30 +1319,30 @@ internal unsafe partial class Module
 
 	public static unsafe void* datastoreGet([In] DataStoreClass* e, [In] ushort* name, [Out] uint* size)
 	{
-		datastoreentry* ptr = vh(e, name);
-		if (ptr != null)
+		datastoreentry* entry = vh(e, name);
+		if (entry != null)
 		{
 			if (size != null)
 			{
-				*(int*)size = *(int*)((byte*)ptr + 4);
+				*(int*)size = *(int*)((byte*)entry + 4);
 			}
-			return (void*)(vm(*(MFileClass**)((byte*)e + 56)) + *(int*)ptr);
+			return (void*)(vm(*(MFileClass**)((byte*)e + 56)) + *(int*)entry);
 		}
 		return null;
 	}
 
 	public static unsafe ushort* datastoreGetStrW([In] DataStoreClass* e, [In] ushort* name)
 	{
-		datastoreentry* ptr = vh(e, name);
-		if (ptr != null)
+		datastoreentry* entry = vh(e, name);
+		if (entry != null)
 		{
-			uint num = (uint)(*(int*)((byte*)ptr + 4));
-			ushort* ptr2 = (ushort*)(vm(*(MFileClass**)((byte*)e + 56)) + *(int*)ptr);
-			if (ptr2 != null)
+			uint size = (uint)(*(int*)((byte*)entry + 4));
+			ushort* str = (ushort*)(vm(*(MFileClass**)((byte*)e + 56)) + *(int*)entry);
+			if (str != null)
 			{
-				if (num >= 2U && *(ushort*)((byte*)ptr2 + ((num >> 1) << 1) - 2) == 0)
+				if (size >= 2U && *(ushort*)((byte*)str + ((size >> 1) << 1) - 2) == 0)
 				{
-					return ptr2;
+					return str;
 				}
 				return null;
 			}
