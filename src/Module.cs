@@ -660,12 +660,12 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte qn(ChartClass* e, ushort rowIndex, ushort* label)
 	{
-		return (sbyte)vp((DataStoreClass*)((byte*)*(TurbineClass**)((byte*)e + 4900) + 4616 + 4204), (ushort*)((byte*)e + 4724), (ushort*)((byte*)e + 4620), (uint)rowIndex, label);
+		return (sbyte)vp((DataStoreClass*)((byte*)*(TurbineClass**)((byte*)e + TURBINE_OFFSET) + 4616 + 4204), (ushort*)((byte*)e + 4724), (ushort*)((byte*)e + 4620), (uint)rowIndex, label);
 	}
 
 	public static unsafe sbyte rc_chart_set_frame_color(ChartClass* e, ushort* color)
 	{
-		llStrCopyMaxW((ushort*)((byte*)e + 4908), color, 10U);
+		llStrCopyMaxW((ushort*)((byte*)e + FRAME_COLOR_OFFSET), color, 10U);
 		return 1;
 	}
 
@@ -693,7 +693,7 @@ internal unsafe partial class Module
 
 	public static unsafe ushort* ro(ChartClass* e, ushort rowIndex)
 	{
-		return vq(*(TurbineClass**)((byte*)e + 4900), (ushort*)((byte*)e + 4724), (ushort*)((byte*)e + 4620), (uint)rowIndex);
+		return vq(*(TurbineClass**)((byte*)e + TURBINE_OFFSET), (ushort*)((byte*)e + 4724), (ushort*)((byte*)e + 4620), (uint)rowIndex);
 	}
 
 	public static unsafe ushort rs(ChartClass* e)
@@ -703,7 +703,7 @@ internal unsafe partial class Module
 
 	public static unsafe ushort rt(ChartClass* e)
 	{
-		int num = vr(*(TurbineClass**)((byte*)e + 4900), (ushort*)((byte*)e + 4724));
+		int num = vr(*(TurbineClass**)((byte*)e + TURBINE_OFFSET), (ushort*)((byte*)e + 4724));
 		if (num < 0)
 		{
 			return 0;
@@ -730,7 +730,7 @@ internal unsafe partial class Module
 
 	public static unsafe sbyte rc_chart_set_text_font(ChartClass* e, ushort* value)
 	{
-		llStrCopyMaxW((ushort*)((byte*)e + 4358), value, 128U);
+		llStrCopyMaxW((ushort*)((byte*)e + TEXT_FONT_OFFSET), value, 128U);
 		return 1;
 	}
 
@@ -878,7 +878,7 @@ internal unsafe partial class Module
 
 	public static unsafe ushort* tk(ChartClass* e, [In] ushort* varName)
 	{
-		return vs(*(TurbineClass**)((byte*)e + 4900), varName);
+		return vs(*(TurbineClass**)((byte*)e + TURBINE_OFFSET), varName);
 	}
 
 	public static unsafe ushort* tm(ChartClass* e)
@@ -895,7 +895,7 @@ internal unsafe partial class Module
 		}
 		else
 		{
-			*width = *(uint*)((byte*)e + 4336);
+			*width = *(uint*)((byte*)e + WIDTH_OFFSET);
 		}
 		uint num2 = (uint)(*(int*)((byte*)e + 4268));
 		if (num2 != 0U)
@@ -903,17 +903,17 @@ internal unsafe partial class Module
 			*height = num2;
 			return;
 		}
-		*height = *(uint*)((byte*)e + 4340);
+		*height = *(uint*)((byte*)e + HEIGHT_OFFSET);
 	}
 
 	public static unsafe ushort rc_chart_get_width(ChartClass* e)
 	{
-		return (ushort)(*(int*)((byte*)e + 4336));
+		return (ushort)(*(int*)((byte*)e + WIDTH_OFFSET));
 	}
 
 	public static unsafe ushort rc_chart_get_height(ChartClass* e)
 	{
-		return (ushort)(*(int*)((byte*)e + 4340));
+		return (ushort)(*(int*)((byte*)e + HEIGHT_OFFSET));
 	}
 
 	public static unsafe ushort rc_chart_get_media_width(ChartClass* e)
@@ -934,7 +934,7 @@ internal unsafe partial class Module
 			}
 			else
 			{
-				result = (ushort)(*(int*)((byte*)e + 4336));
+				result = (ushort)(*(int*)((byte*)e + WIDTH_OFFSET));
 			}
 		}
 		return result;
@@ -958,7 +958,7 @@ internal unsafe partial class Module
 			}
 			else
 			{
-				result = (ushort)(*(int*)((byte*)e + 4340));
+				result = (ushort)(*(int*)((byte*)e + HEIGHT_OFFSET));
 			}
 		}
 		return result;

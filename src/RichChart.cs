@@ -65,13 +65,13 @@ namespace RichChart
           
           switch(familyType)
           {
-            case 0: // RC_FAMILY_FLASH
+            case Module.RC_FAMILY_FLASH:
                 context.Response.ContentType = "application/x-shockwave-flash";
                 break;
-            case 1: // RC_FAMILY_PDF          
+            case Module.RC_FAMILY_PDF:
                 context.Response.ContentType = "application/pdf";
                 break;  
-            case 4: // RC_FAMILY_HTML
+            case Module.RC_FAMILY_HTML:
                 context.Response.ContentType = "text/html";
                 break;                                              
             default:

@@ -18,9 +18,9 @@ internal class CachedMedia
 
 internal unsafe partial class Module
 {
-  private const int RC_FAMILY_FLASH = 0;
-  private const int RC_FAMILY_PDF = 1;
-  private const int RC_FAMILY_HTML = 4;
+  internal const int RC_FAMILY_FLASH = 0;
+  internal const int RC_FAMILY_PDF = 1;
+  internal const int RC_FAMILY_HTML = 4;
 
   private static readonly Dictionary<string, CachedMedia> s_cache = new Dictionary<string, CachedMedia>();
 
