@@ -33,17 +33,17 @@ internal unsafe partial class Module
 	public static extern void vk([In] MFileClass* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static void llStrCopyMaxW([In] ushort* p0, [In] ushort* p1, [In] uint p2)
+	public static void llStrCopyMaxW([In] ushort* dest, [In] ushort* src, [In] uint max)
 	{
 		uint i = 0U;
-		if (p1 != null)
+		if (src != null)
 		{
-			for (; i + 1U < p2 && p1[i] != 0; i++)
+			for (; i + 1U < max && src[i] != 0; i++)
 			{
-				p0[i] = p1[i];
+				dest[i] = src[i];
 			}
 		}
-		p0[i] = 0;
+		dest[i] = 0;
 	}
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
