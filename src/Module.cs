@@ -1078,7 +1078,7 @@ internal unsafe partial class Module
 	}
 
 	[SpecialName]
-	public static unsafe cf* ut([In, Out] cf* e, [In] uint previewNumItem)
+	public static unsafe UIntArrayClass* uintArrayInit([In, Out] UIntArrayClass* e, [In] uint previewNumItem)
 	{
 		*(int*)((byte*)e + 8) = 0;
 		MFileClass* ptr;
@@ -1109,7 +1109,7 @@ internal unsafe partial class Module
 		return e;
 	}
 
-	public static unsafe void uu([In] cf* e)
+	public static unsafe void uintArrayDestroy([In] UIntArrayClass* e)
 	{
 		vy(*(MFileClass**)e);
 		MFileClass* ptr = *(MFileClass**)e;
@@ -1120,7 +1120,7 @@ internal unsafe partial class Module
 		}
 	}
 
-	public static unsafe int uv([In] cf* e, [Out] uint* item)
+	public static unsafe int uintArrayAdd([In] UIntArrayClass* e, [Out] uint* item)
 	{
 		if ((uint)mfileWriteAt(*(MFileClass**)e, (uint)(*(int*)((byte*)e + 8) << 2), item, 4U) < 4U)
 		{
@@ -1131,7 +1131,7 @@ internal unsafe partial class Module
 		return (int)count;
 	}
 
-	public static unsafe uint* uw(cf* e, uint i)
+	public static unsafe uint* uintArrayItem(UIntArrayClass* e, uint i)
 	{
 		return (uint*)(*(byte**)((byte*)e + 4) + i * 4U);
 	}
@@ -1192,7 +1192,7 @@ internal unsafe partial class Module
 	}
 
 	[SpecialName]
-	public static unsafe ch* va([In, Out] ch* e, [In] uint previewNumItem)
+	public static unsafe ChartSeriesArrayClass* chartSeriesArrayInit([In, Out] ChartSeriesArrayClass* e, [In] uint previewNumItem)
 	{
 		*(int*)((byte*)e + 8) = 0;
 		MFileClass* ptr;
@@ -1223,7 +1223,7 @@ internal unsafe partial class Module
 		return e;
 	}
 
-	public static unsafe void vb([In] ch* e)
+	public static unsafe void chartSeriesArrayDestroy([In] ChartSeriesArrayClass* e)
 	{
 		vy(*(MFileClass**)e);
 		MFileClass* ptr = *(MFileClass**)e;
@@ -1234,7 +1234,7 @@ internal unsafe partial class Module
 		}
 	}
 
-	public static unsafe int vc([In] ch* e, [Out] ChartSeriesClass** item)
+	public static unsafe int chartSeriesArrayAdd([In] ChartSeriesArrayClass* e, [Out] ChartSeriesClass** item)
 	{
 		if ((uint)mfileWriteAt(*(MFileClass**)e, (uint)(*(int*)((byte*)e + 8) << 2), item, 4U) < 4U)
 		{
@@ -1245,7 +1245,7 @@ internal unsafe partial class Module
 		return (int)count;
 	}
 
-	public static unsafe ChartSeriesClass** vd([In] ch* e)
+	public static unsafe ChartSeriesClass** chartSeriesArrayPop([In] ChartSeriesArrayClass* e)
 	{
 		uint last;
 		uint count = (uint)(*(int*)((byte*)e + 8));
@@ -1319,7 +1319,7 @@ internal unsafe partial class Module
 
 	public static unsafe void* datastoreGet([In] DataStoreClass* e, [In] ushort* name, [Out] uint* size)
 	{
-		datastoreentry* entry = vh(e, name);
+		datastoreentry* entry = datastoreFindEntry(e, name);
 		if (entry != null)
 		{
 			if (size != null)
@@ -1333,7 +1333,7 @@ internal unsafe partial class Module
 
 	public static unsafe ushort* datastoreGetStrW([In] DataStoreClass* e, [In] ushort* name)
 	{
-		datastoreentry* entry = vh(e, name);
+		datastoreentry* entry = datastoreFindEntry(e, name);
 		if (entry != null)
 		{
 			uint size = (uint)(*(int*)((byte*)entry + 4));

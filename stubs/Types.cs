@@ -18,9 +18,9 @@ internal struct MHashClass { }
 internal struct datastoreentry { }
 internal struct ChartSeriesClass { }
 internal struct cc { }
-internal struct cf { }
+internal struct UIntArrayClass { }
 internal struct cg { }
-internal struct ch { }
+internal struct ChartSeriesArrayClass { }
 internal struct ci { }
 
 // The engine's chart record: the fields of src/Module.cs live at fixed offsets
@@ -56,7 +56,7 @@ internal unsafe partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern datastoreentry* vh([In] DataStoreClass* p0, [In] ushort* p1);
+	public static extern datastoreentry* datastoreFindEntry([In] DataStoreClass* p0, [In] ushort* p1);
 }
 
 namespace System.Runtime.CompilerServices
